@@ -1,0 +1,115 @@
+using UnityEngine;
+
+/// <summary>
+/// When the tractor and trailer park at the market, it snaps them into place, switches cameras and
+/// completes the level.
+/// </summary>
+public class SellingWheat : MonoBehaviour{
+
+	public GameObject stopImageObj;
+	public GameObject parking;
+	public GameObject Shade;
+	public GamePlayController gController;
+	public bool isVehicleStop;
+	public float parkingScale;
+	public Transform TTralliPos;
+	public Transform TralliPos;
+	public GameObject sellingCamera;
+	public GameObject MainCamera;
+	public GameObject UnloadButton;
+	public GameObject DisSelectButton;
+	public GameObject DriveControlls;
+	public GameObject SellMan;
+	public GameObject SellPeople;
+	public GameObject tractorTralliMan;
+	public bool isWheatSell;
+
+
+	// Use this for initialization
+	void Start ()
+	{
+		parking.SetActive (false);
+		if (stopImageObj) {
+			stopImageObj.transform.localScale = new Vector3 (parkingScale, 1, 1);
+		}
+		sellingCamera.SetActive (false);
+		SellMan.SetActive (false);
+		SellPeople.SetActive (false);
+	}
+
+	void Update ()
+	{
+		
+	}
+
+	void OnTriggerEnter (Collider other)
+	{
+		Debug.Log ("name " + other.name);
+		if (other.CompareTag ("TractorTralli")) {
+			parkingScale = 0;
+			isVehicleStop = true;
+			// Runs every 0.05 s and adds 0.01 each time, so the vehicle must stay inside for about
+			// 5 s. Leaving resets the progress.
+			InvokeRepeating ("WaitForStop", 0.05f, 0.05f);
+		}
+	}
+
+	void WaitForStop(){
+		parkingScale += 0.01f;
+		if (parkingScale >= 1) {
+			parkingScale = 0;
+			parking.SetActive(false);
+			isVehicleStop = false;
+			CancelInvoke ("WaitForStop");
+			gController.HideLastSelectedArrow ();
+			// The vehicles are made kinematic before they are moved, so physics does not push them
+			// off the parking spots.
+			gController.Tralli.GetComponent<Rigidbody>().isKinematic=true;
+			gController.Tralli.GetComponent<Rigidbody>().useGravity=false;
+
+			gController.TractorTralli.GetComponent<Rigidbody>().isKinematic=true;
+			gController.TractorTralli.GetComponent<Rigidbody>().useGravity=false;
+
+			gController.TractorTralli.transform.position=TTralliPos.transform.position;
+			gController.TractorTralli.transform.rotation=TTralliPos.transform.rotation;
+
+			gController.Tralli.transform.position=TralliPos.transform.position;
+			gController.Tralli.transform.rotation=TralliPos.transform.rotation;
+
+			sellingCamera.SetActive (true);
+			MainCamera.SetActive (false);
+			UnloadButton.SetActive (true);
+			Shade.SetActive (false);
+			DriveControlls.SetActive (false);
+			DisSelectButton.SetActive (false);
+			gController.ObjectiveText.text ="Congratulations . . . Level Upgraded ";
+			// The level completes 3.5 s after parking, with no further input needed.
+			Invoke ("SellWheats" ,3.5f);
+
+			if(gController.SelectedLevelInfo.wheatTransport)
+			{
+				SellMan.SetActive (true);
+			}
+			SellPeople.SetActive (true);
+			tractorTralliMan.SetActive (false);
+		}
+		if (isVehicleStop) {
+			parking.SetActive (true);
+			stopImageObj.transform.localScale = new Vector3 (parkingScale, 1, 1);
+		}
+	}
+
+	void OnTriggerExit(Collider other){
+		if (other.CompareTag ("TractorTralli")) {
+			parking.SetActive (false);
+			isVehicleStop = false;
+			parkingScale = 0;
+			CancelInvoke ("WaitForStop");
+		}
+	}
+
+	public void SellWheats(){
+		gController.ShowGameComplete ();
+	}
+
+}

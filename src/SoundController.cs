@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Creates the shared button click source at Start. Other scripts call ButtonAudioSource.Play, so a
+/// clip must be assigned or it stays null.
+/// </summary>
+public class SoundController : MonoBehaviour
+{
+	[HideInInspector]
+	public AudioSource ButtonAudioSource;
+	public AudioClip ButtonAudioClip;
+
+	// Use this for initialization
+	void Start ()
+	{
+
+		if (ButtonAudioClip) {
+			ButtonAudioSource = CreateAudioSource (ButtonAudioClip, gameObject);
+
+		}
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+
+	/// <summary>
+	/// The source is added to the object passed in, so each call adds another AudioSource
+	/// component.
+	/// </summary>
+	public AudioSource CreateAudioSource (AudioClip clip, GameObject gameObject)
+	{
+		AudioSource tempSource =	gameObject.AddComponent<AudioSource> ();
+		tempSource.clip = clip;
+		tempSource.playOnAwake = false;
+		tempSource.loop = false;
+		tempSource.rolloffMode = AudioRolloffMode.Linear;
+		tempSource.Stop ();
+		return tempSource;
+	}
+
+
+}
