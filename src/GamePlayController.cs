@@ -181,6 +181,8 @@ public class GamePlayController : MonoBehaviour
         Debug.Log("What is index ...... " + index);
 
         VehiclesController.SelectVehicle(index);
+        SelectedVehicle = VehiclesController.GetComponent<VehicleStandardInput>().target.gameObject;
+        SelectedVehicle.SendMessage("StartComsumption");
 
         SelectingVehicleHelp(index);
 
@@ -367,6 +369,7 @@ public class GamePlayController : MonoBehaviour
     {
 
         Debug.Log("Stopping vehicles");
+        SelectedVehicle.SendMessage("StopComsumption");
 
         VehiclesController.DisableVehicle(VehiclesController.GetComponent<VehicleStandardInput>().target);
 

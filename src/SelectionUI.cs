@@ -15,8 +15,8 @@ public class SelectionUI : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// The total is written again on every visit, so the stored value is always 10.
-		PlayerPrefs.SetInt ("TotalLevels",10);
+		// The total is the number of level buttons, written again on every visit.
+		PlayerPrefs.SetInt ("TotalLevels",Levels.Length);
 		loading.SetActive(false);
 
 		LevelNo = PlayerPrefs.GetInt ("LevelNo");

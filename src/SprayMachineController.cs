@@ -173,8 +173,8 @@ public class SprayMachineController : MonoBehaviour {
 
 	void SprayCropStatus ()
 	{
-		// The count is read before it is increased, so the first sprayed crop counts as 0. With
-		// MinCropsToSpray 10, the goal is met on the eleventh crop.
+		// The crop just sprayed is counted first, so MinCropsToSpray 10 is met on the tenth crop.
+		cropSprayCount++;
 		CurrentFarmStatus = cropSprayCount;
 		MaxFarmStatus = gController.SelectedLevelInfo.MinCropsToSpray;
 		FarmStatus ();
@@ -186,8 +186,6 @@ public class SprayMachineController : MonoBehaviour {
 			isGameComplete = true;
 			Invoke ("SprayGameCompleted",1f);
 		}
-
-		cropSprayCount++;
 
 	}
 
