@@ -23,6 +23,13 @@ public static class Scenes
 		return o;
 	}
 
+	static GameObject Hidden(string name)
+	{
+		GameObject o = Obj(name);
+		o.SetActive(false);
+		return o;
+	}
+
 	static GameObject Obj(string name, Vector3 position)
 	{
 		GameObject o = Obj(name);
@@ -99,10 +106,10 @@ public static class Scenes
 		game.PausedController = Obj("Paused");
 		game.OutOfFuelController = Obj("OutOfFuel");
 		game.loading = Obj("Loading");
-		game.HarvestMenu = Obj("HarvestMenu");
-		game.HarvestStat = Obj("HarvestStat");
+		game.HarvestMenu = Hidden("HarvestMenu");
+		game.HarvestStat = Hidden("HarvestStat");
 		game.HelpingArt = Obj("HelpingArt");
-		game.Manual = Obj("Manual");
+		game.Manual = Hidden("Manual");
 		game.BlackOut = Obj("BlackOut");
 		game.UserNameText = Obj("UserName").AddComponent<TextMesh>();
 		GameObject mainCamera = Obj("MainCamera");
@@ -259,7 +266,7 @@ public static class Scenes
 		market.Shade = Obj("MarketShade");
 		market.sellingCamera = Obj("SellingCamera");
 		market.MainCamera = mainCamera;
-		market.UnloadButton = Obj("MarketUnloadButton");
+		market.UnloadButton = Hidden("MarketUnloadButton");
 		market.DisSelectButton = Obj("DisSelectButton");
 		market.DriveControlls = driveControlls;
 		market.SellMan = Obj("SellMan");
