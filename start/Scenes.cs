@@ -157,10 +157,10 @@ public static class Scenes
 				LevelText = "Level " + (i + 1),
 			};
 		LevelInfo[] levels = game.Levels;
-		levels[0].doesCultivates = true;
+		levels[0].dropWheatStorageHouse = true;
 		levels[1].doesHull = true;
 		levels[1].MinHullTime = 20;
-		levels[2].dropWheatStorageHouse = true;
+		levels[2].doesCultivates = true;
 		levels[3].doesDrill = true;
 		levels[4].animalsTransport = true;
 		levels[5].doesWater = true;

@@ -28,15 +28,15 @@ public class LevelTests : Play
 		Assert.False(Active("AnimalsPickPlace"));
 		Assert.Equal(Obj("TransportPosition7").transform.position, Obj("SellCityPlace").transform.position);
 
-		StartLevel(2);
+		StartLevel(0);
 		Assert.Equal(Obj("ThreshorPositionForWheat").transform.position, Obj("Threshor").transform.position);
 		Assert.True(Active("ShadePositionForWheat"));
 	}
 
 	[Theory]
-	[InlineData(0, 1, "Attach Cutter with Harvestor.", 0, 1)]
+	[InlineData(0, 0, "Go to the Wheat Storage and take your trolly under Harvestor Pipe.", 8, 7)]
 	[InlineData(1, 2, "Attach Blade with Tractor.", 5, 4)]
-	[InlineData(2, 0, "Go to the Wheat Storage and take your trolly under Harvestor Pipe.", 8, 7)]
+	[InlineData(2, 1, "Attach Cutter with Harvestor.", 0, 1)]
 	[InlineData(3, 2, "Attach Drill Machine with Tractor.", 4, 9)]
 	[InlineData(4, 0, "Go to the Animal Farm and Load Animals in Trolly.", 12, 11)]
 	[InlineData(5, 2, "Attach Water Tank with Tractor.", 3, 12)]

@@ -64,7 +64,7 @@ public class TaskTests : Play
 
 	static void FillTrolley()
 	{
-		StartLevel(2);
+		StartLevel(0);
 		Run("click GameController SelectingVehicle 0", "enter Pipe TralliBody", "wait 2");
 		Assert.False(Active("TralliWheatStatus"));
 		Run("exit Pipe TralliBody", "click Threshor PipeClick", "enter Pipe TralliBody", "wait 16");
