@@ -714,9 +714,8 @@ public class GamePlayController : MonoBehaviour
 
         GameOverController.SetActive(true);
 
-        // The game-over path also runs FinalGameComplete, so the unlock step and the completion
-        // screen happen here too.
-        Invoke("FinalGameComplete", 1f);
+        Time.timeScale = 0.000001f;
+        AdInitializer.ShowGameFaillScreenAdd();
 
     }
 

@@ -156,6 +156,7 @@ public class HullMachineController : MonoBehaviour {
 			isHullAttach = false;
 			HullMachine.transform.parent = Machines.transform ;
 			isHullDown = false;
+			CancelInvoke ("DownCutter");
             // Any running lift or lower clip is stopped, so the detached machine is not left
             // mid-animation.
             if (HullAttacher.GetComponent<Animation>().IsPlaying("HullUpAnim") || HullAttacher.GetComponent<Animation>().IsPlaying("HullDownAnim"))
@@ -223,11 +224,10 @@ public class HullMachineController : MonoBehaviour {
                 {
 
 
-						// Takes the value before this tick's increment, so the bar trails the real
-						// progress by one step.
-						CurrentFarmStatus = TimeSpendOnTractorizing;
+						// Held at the maximum, so the bar ends full once the threshold is passed.
 						MaxFarmStatus = gController.SelectedLevelInfo.MinHullTime;
 						TimeSpendOnTractorizing =  TimeSpendOnTractorizing+curSpeed;
+						CurrentFarmStatus = Mathf.Min(TimeSpendOnTractorizing, MaxFarmStatus);
                     if (TimeSpendOnTractorizing > gController.SelectedLevelInfo.MinHullTime)
                     {
 
@@ -256,8 +256,7 @@ public class HullMachineController : MonoBehaviour {
 
 	}
 	private void FarmStatus(){
-		// Once the status passes the maximum nothing updates any more, so the bar stays at the
-		// last full scale set.
+		// The status is held at the maximum, where the bar is set to full.
 		if (CurrentFarmStatus <= MaxFarmStatus) {
 			float temp = CurrentFarmStatus / MaxFarmStatus;
 			if (statusBar) {

@@ -22,9 +22,9 @@ public class NavmeshPathFinding : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
 	{
-		// remainingDistance can read 0 before a path finishes computing, so a new point may be
-		// picked right after one is set.
-		if (agent.remainingDistance <= 0)
+		// remainingDistance can read 0 before a path finishes computing, so it is read only once
+		// the path is ready.
+		if (!agent.pathPending && agent.remainingDistance <= 0)
 		{
 			Reached=true;
 		}

@@ -48,7 +48,7 @@ public class PipeController : MonoBehaviour
 	if (other.gameObject.CompareTag ("tralliBody") && CurrentWheat < 100 && cropCutterController.isPipeOut ) {
 
 			// The half-second delay lets the particles show once the pipe is in place; leaving the
-			// trigger does not cancel this call.
+			// trigger cancels this call.
 			Invoke("particlupShow",0.5f);
 
 		}
@@ -58,6 +58,7 @@ public class PipeController : MonoBehaviour
 	void OnTriggerExit(Collider other){
 	if (other.gameObject.CompareTag ("tralliBody")  ) {
 				Particlup.SetActive(false);
+				CancelInvoke("particlupShow");
 				CancelInvoke("LoadTralli");
 				TralliWheatStatusBg.SetActive(false);
 

@@ -208,16 +208,28 @@ namespace UnityEngine
 	{
 		public float speed = 3.5f;
 		Vector3 destination;
+		double asked;
 
-		public float remainingDistance => Vector3.Distance(transform.position, destination);
+		/// <summary>A path is ready on the frame after it is asked for; until then no distance is known.</summary>
+		public bool pathPending { get; private set; }
+
+		public float remainingDistance => pathPending ? 0 : Vector3.Distance(transform.position, destination);
 
 		public bool SetDestination(Vector3 target)
 		{
 			destination = target;
+			pathPending = true;
+			asked = Engine.now;
 			return true;
 		}
 
-		internal void Walk() => transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+		internal void Walk()
+		{
+			if (pathPending && asked == Engine.now)
+				return;
+			pathPending = false;
+			transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+		}
 	}
 
 	public class HideInInspector : Attribute { }
@@ -273,6 +285,11 @@ namespace UnityEngine
 	public static class Random
 	{
 		public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
+	}
+
+	public static class Mathf
+	{
+		public static float Min(float a, float b) => Math.Min(a, b);
 	}
 
 	public static class Time

@@ -143,13 +143,13 @@ public class LevelTests : Play
 	}
 
 	[Fact]
-	public void GameOverShowsItsScreenAndThenTheCompletion()
+	public void GameOverShowsItsScreenAndUnlocksNothing()
 	{
 		StartLevel(1);
 		Run("click GameController GameOver");
 		Assert.True(Active("GameOver"));
 		Run("wait 1");
-		Assert.True(Active("GameComplete"));
-		Assert.Equal(2, PlayerPrefs.GetInt("lockFrom"));
+		Assert.False(Active("GameComplete"));
+		Assert.Equal(1, PlayerPrefs.GetInt("lockFrom"));
 	}
 }

@@ -67,7 +67,10 @@ public class TaskTests : Play
 		StartLevel(0);
 		Run("click GameController SelectingVehicle 0", "enter Pipe TralliBody", "wait 2");
 		Assert.False(Active("TralliWheatStatus"));
-		Run("exit Pipe TralliBody", "click Threshor PipeClick", "enter Pipe TralliBody", "wait 16");
+		Run("exit Pipe TralliBody", "click Threshor PipeClick", "enter Pipe TralliBody", "exit Pipe TralliBody", "wait 1");
+		Assert.False(Active("PipeParticle"));
+		Assert.Equal(0, Script<PipeController>("Pipe").CurrentWheat);
+		Run("enter Pipe TralliBody", "wait 16");
 	}
 
 	[Fact]
@@ -147,6 +150,8 @@ public class TaskTests : Play
 	{
 		StartLevel(0);
 		NavMeshAgent agent = Script<NavMeshAgent>("Cow");
+		Run("wait 1");
+		Assert.NotEqual(0, Obj("Cow").transform.position.z);
 		for (int frame = 0; frame < 1000 && agent.remainingDistance > 0; frame++)
 			Engine.Frame();
 		Assert.Equal(0, agent.remainingDistance);
