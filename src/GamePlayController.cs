@@ -133,8 +133,7 @@ public class GamePlayController : MonoBehaviour
         HelpingArt.SetActive(true);
 
         LevelNo = PlayerPrefs.GetInt("LevelNo");
-        string name = PlayerPrefs.GetString("UserName");
-        UserNameText.text = name + "";
+        UserNameText.text = PlayerPrefs.GetString("UserName");
         InitValues();
         InitLevels();
 
@@ -683,14 +682,13 @@ public class GamePlayController : MonoBehaviour
 
 
         lockFrom = PlayerPrefs.GetInt("lockFrom");
-        int curLevel = LevelNo;
         // Unlocks the next level only when the current one is the furthest reached and is not the
         // last. Example: TotalLevels 12, lockFrom 4, level 4 gives lockFrom 5; on level 11 nothing
         // changes.
-        if (lockFrom <= curLevel)
+        if (lockFrom <= LevelNo)
         {
 
-            if (curLevel < (PlayerPrefs.GetInt("TotalLevels") - 1))
+            if (LevelNo < (PlayerPrefs.GetInt("TotalLevels") - 1))
             {
 
                 lockFrom = lockFrom + 1;

@@ -80,9 +80,8 @@ public class MainMenuUI : MonoBehaviour
 			EnterNameFullScreen.SetActive (true);
 		}
 		else {
-			string userNameStore = PlayerPrefs.GetString ("UserName");
 			HelloNameText.enabled = true;
-			HelloNameText.text = "Hello  " + userNameStore;
+			HelloNameText.text = "Hello  " + PlayerPrefs.GetString ("UserName");
 			NameField.SetActive (false);
 		}
 

@@ -108,18 +108,17 @@ public class PipeController : MonoBehaviour
 
 			if (TralliWheatStatus) {
 				TralliWheatStatus.transform.localScale = new Vector3 (percentage, 1, 1);
-				float w=percentage;
 			
 				TralliWheat.SetActive(true);
 				float transparency=1;
-				// The grain fades in over the first fifth of the fill. For example, w 0.1 gives an
+				// The grain fades in over the first fifth of the fill. For example, 0.1 gives an
 				// alpha of 0.5.
-				if (w < 0.2) {
-					transparency =  w * 5;
+				if (percentage < 0.2) {
+					transparency =  percentage * 5;
 				}
 				TralliWheat.GetComponent<Renderer> ().material.color = new Color (TralliWheat.GetComponent<Renderer> ().material.color.r, TralliWheat.GetComponent<Renderer> ().material.color.g, TralliWheat.GetComponent<Renderer> ().material.color.b, transparency);
-				TralliWheat.transform.localScale = new Vector3 (1, w, 0.7292127f);
-				Debug.Log ("Percentage " + percentage + " Transparency " + transparency +" value "+w);
+				TralliWheat.transform.localScale = new Vector3 (1, percentage, 0.7292127f);
+				Debug.Log ("Percentage " + percentage + " Transparency " + transparency +" value "+percentage);
 			}
 
 			if (CurrentWheat >= totalWheat) {

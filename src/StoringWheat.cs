@@ -128,16 +128,15 @@ public class StoringWheat : MonoBehaviour {
 			
 			if (TralliWheatStatus) {
 				TralliWheatStatus.transform.localScale = new Vector3 (percentage, 1, 1);
-				float w=percentage;
 				
 				float transparency=1;
 				// The same fade is used as in filling, now applied to the falling-grain particles
 				// as well.
-				if (w < 0.2) {
-					transparency =  w * 5;
+				if (percentage < 0.2) {
+					transparency =  percentage * 5;
 				}
 				TralliWheat.GetComponent<Renderer> ().material.color = new Color (TralliWheat.GetComponent<Renderer> ().material.color.r, TralliWheat.GetComponent<Renderer> ().material.color.g, TralliWheat.GetComponent<Renderer> ().material.color.b, transparency);
-				TralliWheat.transform.localScale = new Vector3 (1, w, 0.7292127f);
+				TralliWheat.transform.localScale = new Vector3 (1, percentage, 0.7292127f);
 				GameObject WheatVFX1=WParticl.transform.GetChild(0).gameObject;
 				GameObject WheatVFX2=WParticl.transform.GetChild(1).gameObject;
 				WheatVFX1.GetComponent<Renderer>().material.SetColor("_TintColor",new Color(1,0.4392157f,0,transparency));
