@@ -582,23 +582,23 @@ public class GamePlayController : MonoBehaviour
     void InitLevels()
     {
         int i;
-        LevelInfo tempLevelInfo;
+        LevelInfo levelInfo;
         for (i = 0; i < Levels.Length; i++)
         {
-            tempLevelInfo = Levels[i];
+            levelInfo = Levels[i];
             // Only the current level's field stays active. The selected level's Field is assumed
             // non-null, since it is not checked here.
             if (i != LevelNo)
             {
 
-                if (tempLevelInfo.Field != null)
+                if (levelInfo.Field != null)
                 {
-                    tempLevelInfo.Field.SetActive(false);
+                    levelInfo.Field.SetActive(false);
                 }
             }
             else
             {
-                tempLevelInfo.Field.SetActive(true);
+                levelInfo.Field.SetActive(true);
             }
         }
 

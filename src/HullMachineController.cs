@@ -214,19 +214,19 @@ public class HullMachineController : MonoBehaviour {
 				// Progress is speed multiplied by deltaTime, which is distance rather than time.
 				// Example: speed 10 at a 0.02 step adds 0.2 each tick, so MinHullTime 100 needs
 				// 500 ticks at that speed.
-				float curSpeed = gController.VehiclesController.GetComponent<VehicleStandardInput>().target.GetComponent<VehicleController>().speed * Time.deltaTime;
+				float distance = gController.VehiclesController.GetComponent<VehicleStandardInput>().target.GetComponent<VehicleController>().speed * Time.deltaTime;
 	
 				// A tag lookup every physics step; an object tagged Cultivator with a Cultivate
 				// component must exist while the hull is down.
-				GameObject obj = GameObject.FindGameObjectWithTag ("Cultivator");
-                Cultivate cultivateScript = obj.GetComponent<Cultivate>();
+				GameObject cultivator = GameObject.FindGameObjectWithTag ("Cultivator");
+                Cultivate cultivateScript = cultivator.GetComponent<Cultivate>();
                 if (cultivateScript.isCultivating == true)
                 {
 
 
 						// Held at the maximum, so the bar ends full once the threshold is passed.
 						MaxFarmStatus = gController.SelectedLevelInfo.MinHullTime;
-						TimeSpendOnTractorizing =  TimeSpendOnTractorizing+curSpeed;
+						TimeSpendOnTractorizing =  TimeSpendOnTractorizing+distance;
 						CurrentFarmStatus = Mathf.Min(TimeSpendOnTractorizing, MaxFarmStatus);
                     if (TimeSpendOnTractorizing > gController.SelectedLevelInfo.MinHullTime)
                     {
@@ -258,9 +258,9 @@ public class HullMachineController : MonoBehaviour {
 	private void FarmStatus(){
 		// The status is held at the maximum, where the bar is set to full.
 		if (CurrentFarmStatus <= MaxFarmStatus) {
-			float temp = CurrentFarmStatus / MaxFarmStatus;
+			float percentage = CurrentFarmStatus / MaxFarmStatus;
 			if (statusBar) {
-				statusBar.transform.localScale = new Vector3 (temp, 1.0f, 1.0f);
+				statusBar.transform.localScale = new Vector3 (percentage, 1.0f, 1.0f);
 			}
 			if (CurrentFarmStatus >= MaxFarmStatus) {
 

@@ -31,13 +31,13 @@ public class SoundController : MonoBehaviour
 	/// </summary>
 	public AudioSource CreateAudioSource (AudioClip clip, GameObject gameObject)
 	{
-		AudioSource tempSource =	gameObject.AddComponent<AudioSource> ();
-		tempSource.clip = clip;
-		tempSource.playOnAwake = false;
-		tempSource.loop = false;
-		tempSource.rolloffMode = AudioRolloffMode.Linear;
-		tempSource.Stop ();
-		return tempSource;
+		AudioSource source =	gameObject.AddComponent<AudioSource> ();
+		source.clip = clip;
+		source.playOnAwake = false;
+		source.loop = false;
+		source.rolloffMode = AudioRolloffMode.Linear;
+		source.Stop ();
+		return source;
 	}
 
 

@@ -101,13 +101,13 @@ public class SprayMachineController : MonoBehaviour {
 		}
 	}
 
-	void SprayCrops(GameObject SCrop){
+	void SprayCrops(GameObject crop){
 		// Each sprayable crop must have a first child with at least four renderer children.
-		GameObject SCCrop=SCrop.transform.GetChild(0).gameObject;
-		SCCrop.transform.GetChild(0).gameObject.GetComponent<Renderer>().material=SprayMaterial;
-		SCCrop.transform.GetChild(1).gameObject.GetComponent<Renderer>().material=SprayMaterial;
-		SCCrop.transform.GetChild(2).gameObject.GetComponent<Renderer>().material=SprayMaterial;
-		SCCrop.transform.GetChild(3).gameObject.GetComponent<Renderer>().material=SprayMaterial;
+		GameObject cropModel=crop.transform.GetChild(0).gameObject;
+		cropModel.transform.GetChild(0).gameObject.GetComponent<Renderer>().material=SprayMaterial;
+		cropModel.transform.GetChild(1).gameObject.GetComponent<Renderer>().material=SprayMaterial;
+		cropModel.transform.GetChild(2).gameObject.GetComponent<Renderer>().material=SprayMaterial;
+		cropModel.transform.GetChild(3).gameObject.GetComponent<Renderer>().material=SprayMaterial;
 		SprayCropStatus ();
 		
 		
